@@ -26,7 +26,8 @@ namespace Common
 		Lan,
 		WebService,
 		Internet,
-		None
+		None,
+		OffLine
 	}
 	/// <summary>
 	/// Provides details about the result status of DataLayer operations.

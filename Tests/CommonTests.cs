@@ -1,0 +1,143 @@
+using System;
+using System.Configuration;
+using System.Data;
+using System.Data.SqlClient;
+using System.IO;
+using System.Web;
+using System.Web.Hosting;
+using System.Web.SessionState;
+using Common;
+using Entity;
+using Xunit;
+
+// Config keeps its settings in static fields, so no two tests run at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+	public class CommonTests
+	{
+		[Fact]
+		public void EncryptedStringDecryptsToTheSameText()
+		{
+			string encrypted = Config.EncryptString("pass wört 123");
+			Assert.NotEqual("pass wört 123", encrypted);
+			Assert.Equal("pass wört 123", Config.DecryptString(encrypted));
+		}
+
+		[Fact]
+		public void ConnectionStringFollowsTheDataLayerMode()
+		{
+			Config.DataLayerMode = DataLayerMode.Local;
+			SqlConnectionStringBuilder local = new SqlConnectionStringBuilder(Config.GetConStr());
+			Assert.Equal("localhost", local.DataSource);
+			Assert.Equal("backend", local.InitialCatalog);
+			Assert.Equal("backend", local.UserID);
+			Assert.Equal("backend_pw", local.Password);
+
+			Config.DataLayerMode = DataLayerMode.OffLine;
+			SqlConnectionStringBuilder offLine = new SqlConnectionStringBuilder(Config.GetConStr());
+			Assert.True(offLine.IntegratedSecurity);
+			Assert.Equal("localhost", offLine.DataSource);
+			Assert.Equal("backend", offLine.InitialCatalog);
+
+			Config.DataLayerMode = DataLayerMode.Internet;
+			Assert.Equal(ConfigurationManager.AppSettings["ConnectionString"], Config.GetConStr());
+			Config.DataLayerMode = DataLayerMode.Local;
+		}
+
+		[Fact]
+		public void XmlConfigChangesAndAddsKeysInTheNamedFile()
+		{
+			string file = Path.GetTempFileName();
+			File.WriteAllText(file, "<configuration><appSettings><add key=\"Version\" value=\"1.0\" /></appSettings></configuration>");
+
+			XmlConfig config = new XmlConfig(file);
+			Assert.Equal("1.0", config["Version"]);
+			Assert.Equal("", config["Missing"]);
+			config["Version"] = "1.1";
+			config["DbVersion"] = "7";
+
+			XmlConfig reread = new XmlConfig(file);
+			Assert.Equal("1.1", reread["Version"]);
+			Assert.Equal("7", reread["DbVersion"]);
+		}
+
+		[Fact]
+		public void SerializedRecordComesBackAndCopies()
+		{
+			Employees employee = new Employees { EmplID = 3, UserName = "Li Lei", RegDate = new DateTime(2026, 1, 2) };
+			string file = Path.GetTempFileName();
+			employee.Serialize(file);
+
+			Employees back = (Employees)Common.Entity.Deserialize(file);
+			Employees copy = new Employees();
+			back.Copy(copy);
+			Assert.Equal(3, copy.EmplID);
+			Assert.Equal("Li Lei", copy.UserName);
+			Assert.Equal(new DateTime(2026, 1, 2), copy.RegDate);
+			Assert.Equal("", copy.Email);
+		}
+
+		[Fact]
+		public void TableRowLoadsIntoANewRecord()
+		{
+			Logs log = new Logs { LogID = 4, Url = "http://localhost/a", CreateDate = new DateTime(2026, 3, 4) };
+			DataTable table = log.ToTable();
+
+			Logs loaded = new Logs();
+			Assert.Equal(DataLayerResult.Success, loaded.Load(table.Rows[0]));
+			Assert.Equal(4, loaded.LogID);
+			Assert.Equal("http://localhost/a", loaded.Url);
+			Assert.Equal(new DateTime(2026, 3, 4), loaded.CreateDate);
+			Assert.Equal(0, loaded.EmplID);
+		}
+
+		[Fact]
+		public void FailedProcedureCallIsLogged()
+		{
+			Config.DataLayerMode = DataLayerMode.Local;
+			Assert.Null(TDataAccess.GetTable_Proc("esp_Missing_Select"));
+			Assert.Equal(-1, TDataAccess.ExecuteNonQuery_Proc("esp_Missing_Delete"));
+
+			string log = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Error.log"));
+			Assert.Contains("esp_Missing_Select", log);
+			Assert.Contains("esp_Missing_Delete", log);
+		}
+
+		class WebRequest : SimpleWorkerRequest
+		{
+			public WebRequest() : base("/", AppDomain.CurrentDomain.BaseDirectory, "default.aspx", "", new StringWriter())
+			{
+			}
+
+			public override string GetRemoteAddress()
+			{
+				return "127.0.0.9";
+			}
+		}
+
+		[Fact]
+		public void InternetModeKeepsTheUserInTheSessionAndTakesTheIPFromTheRequest()
+		{
+			HttpContext context = new HttpContext(new WebRequest());
+			SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("session",
+				new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true,
+				HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+			HttpContext.Current = context;
+			try
+			{
+				Config.DataLayerMode = DataLayerMode.Internet;
+				Config.UserID = 42;
+				Assert.Equal(42, context.Session["UserID"]);
+				Assert.Equal(42, Config.UserID);
+				Assert.Equal("127.0.0.9", Config.IP);
+			}
+			finally
+			{
+				HttpContext.Current = null;
+				Config.DataLayerMode = DataLayerMode.Local;
+			}
+		}
+	}
+}
