@@ -94,6 +94,21 @@ namespace Tests
 		}
 
 		[Fact]
+		public void RecordWithUnsetFieldsSavesIntoANewRow()
+		{
+			Employees employee = new Employees { EmplID = 7, UserName = "Han Meimei" };
+			DataTable table = employee.ToTable();
+			DataRow row = table.NewRow();
+
+			Assert.True(employee.SaveToDataRow(row));
+			Assert.Equal(2, table.Rows.Count);
+			Assert.Equal(7, row["EmplID"]);
+			Assert.Equal("Han Meimei", row["UserName"]);
+			Assert.Equal(DBNull.Value, row["Email"]);
+			Assert.Equal(DBNull.Value, row["RegDate"]);
+		}
+
+		[Fact]
 		public void FailedProcedureCallIsLogged()
 		{
 			Config.DataLayerMode = DataLayerMode.Local;

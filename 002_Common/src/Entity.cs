@@ -511,7 +511,7 @@ namespace Common
                     string fName = FieldPArray[i].Name;
                     if (dr.Table.Columns.IndexOf(fName) >= 0)
                     {
-                        dr[fName] = this[i];
+                        dr[fName] = IsNull(i) ? DBNull.Value : this[i];
                     }
                 }
                 if (dr.RowState == System.Data.DataRowState.Detached)
