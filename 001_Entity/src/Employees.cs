@@ -211,7 +211,7 @@ namespace Entity
 			}
 			else
 			{
-				parameters[15]=new SqlParameter("@LastLogTime", DBNull.Value.ToString());
+				parameters[15]=new SqlParameter("@LastLogTime", DBNull.Value);
 			}
 			if(!IsNull(17))
 			{
@@ -219,7 +219,7 @@ namespace Entity
 			}
 			else
 			{
-				parameters[17]=new SqlParameter("@RegDate", DBNull.Value.ToString());
+				parameters[17]=new SqlParameter("@RegDate", DBNull.Value);
 			}
 			if(!IsNull(18))
 			{
@@ -227,7 +227,7 @@ namespace Entity
 			}
 			else
 			{
-				parameters[18]=new SqlParameter("@InvalidDate", DBNull.Value.ToString());
+				parameters[18]=new SqlParameter("@InvalidDate", DBNull.Value);
 			}
 			if(!IsNull(19))
 			{
@@ -235,7 +235,7 @@ namespace Entity
 			}
 			else
 			{
-				parameters[19]=new SqlParameter("@OpenTime", DBNull.Value.ToString());
+				parameters[19]=new SqlParameter("@OpenTime", DBNull.Value);
 			}
             
             
@@ -298,7 +298,7 @@ namespace Entity
 			}
 			else
 			{
-				parameters[15]=new SqlParameter("@LastLogTime", DBNull.Value.ToString());
+				parameters[15]=new SqlParameter("@LastLogTime", DBNull.Value);
 			}
 			if(!IsNull(17))
 			{
@@ -306,7 +306,7 @@ namespace Entity
 			}
 			else
 			{
-				parameters[17]=new SqlParameter("@RegDate", DBNull.Value.ToString());
+				parameters[17]=new SqlParameter("@RegDate", DBNull.Value);
 			}
 			if(!IsNull(18))
 			{
@@ -314,7 +314,7 @@ namespace Entity
 			}
 			else
 			{
-				parameters[18]=new SqlParameter("@InvalidDate", DBNull.Value.ToString());
+				parameters[18]=new SqlParameter("@InvalidDate", DBNull.Value);
 			}
 			if(!IsNull(19))
 			{
@@ -322,7 +322,7 @@ namespace Entity
 			}
 			else
 			{
-				parameters[19]=new SqlParameter("@OpenTime", DBNull.Value.ToString());
+				parameters[19]=new SqlParameter("@OpenTime", DBNull.Value);
 			}
 
 

@@ -94,7 +94,7 @@ namespace Entity
 			}
 			else
 			{
-				parameters[3]=new SqlParameter("@CreateDate", DBNull.Value.ToString());
+				parameters[3]=new SqlParameter("@CreateDate", DBNull.Value);
 			}
             
             
@@ -140,7 +140,7 @@ namespace Entity
 			}
 			else
 			{
-				parameters[3]=new SqlParameter("@CreateDate", DBNull.Value.ToString());
+				parameters[3]=new SqlParameter("@CreateDate", DBNull.Value);
 			}
 
 
