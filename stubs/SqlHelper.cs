@@ -9,16 +9,12 @@ using MySqlConnector;
 
 namespace Common
 {
-	public sealed class SqlHelper
+	public static class SqlHelper
 	{
 		/// <summary>
 		/// MariaDB's local socket, used where the connection string asks for integrated security.
 		/// </summary>
 		const string LocalSocket = "/run/mysqld/mysqld.sock";
-
-		private SqlHelper()
-		{
-		}
 
 		public static DataSet ExecuteDataset(string connectionString, CommandType commandType, string commandText, params SqlParameter[] commandParameters)
 		{
