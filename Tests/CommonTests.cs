@@ -79,6 +79,25 @@ namespace Tests
 			Assert.Equal("", copy.Email);
 		}
 
+		class PackedConfigs : Configs
+		{
+			public byte[] Pack(byte[] buffer) { return Compress(buffer); }
+			public byte[] Unpack(byte[] buffer) { return Decompress(buffer); }
+		}
+
+		[Fact]
+		public void SmallSerializedRecordCompressesAndComesBack()
+		{
+			MemoryStream stream = new MemoryStream();
+			new Configs { SystemName = "s" }.Serialize(stream);
+			Assert.True(stream.Length < 512);
+
+			PackedConfigs packer = new PackedConfigs();
+			byte[] packed = packer.Pack(stream.ToArray());
+			Configs back = (Configs)Common.Entity.Deserialize(new MemoryStream(packer.Unpack(packed)));
+			Assert.Equal("s", back.SystemName);
+		}
+
 		[Fact]
 		public void TableRowLoadsIntoANewRecord()
 		{

@@ -248,7 +248,7 @@ namespace Common
         protected byte[] Compress(byte[] buffer)
         {
             MemoryStream mOut = new MemoryStream();
-            DeflaterOutputStream zOut = new DeflaterOutputStream(mOut, new Deflater(Deflater.BEST_COMPRESSION), buffer.Length);
+            DeflaterOutputStream zOut = new DeflaterOutputStream(mOut, new Deflater(Deflater.BEST_COMPRESSION), Math.Max(buffer.Length, 512));
 
             zOut.Write(buffer, 0, buffer.Length);
             zOut.Finish();
