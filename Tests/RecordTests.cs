@@ -58,12 +58,27 @@ namespace Tests
 			SaveLoadChangeDelete(new Configs { SystemName = "Back end" }, r => r.SystemName = "Back end 2");
 		}
 
+		/// <summary>
+		/// Saves the record as new and then over its key, and after each save reads the stored
+		/// date straight from the select procedure.
+		/// </summary>
+		static void AssertUnsetDateIsStoredAsNull(Common.Entity record, string table)
+		{
+			SqlParameter[] byKey(object value) => new SqlParameter[] { new SqlParameter("@KeyValue", value) };
+			object key = record.Save();
+			Assert.Equal(DBNull.Value, record.GetTable_Proc("esp_" + table + "_Select", byKey(key)).Rows[0]["CreateDate"]);
+			record.Save(key);
+			Assert.Equal(DBNull.Value, record.GetTable_Proc("esp_" + table + "_Select", byKey(key)).Rows[0]["CreateDate"]);
+			record.Del(key);
+		}
+
 		[Fact]
-		public void Emails()
+		public void EmailsKeepAnUnsetDateAsNull()
 		{
 			SaveLoadChangeDelete(new Emails { Content = "Hello", Title = "Hi", EmplID = 1,
 				CreateDate = new DateTime(2026, 1, 2, 3, 4, 5), Source = "web", Keys = "a,b", Uri = "http://localhost/", State = 1 },
 				r => r.Title = "Hi again");
+			AssertUnsetDateIsStoredAsNull(new Emails { Title = "No date" }, "Emails");
 		}
 
 		[Fact]
@@ -83,11 +98,12 @@ namespace Tests
 		}
 
 		[Fact]
-		public void KeyWordsHis()
+		public void KeyWordsHisKeepAnUnsetDateAsNull()
 		{
 			SaveLoadChangeDelete(new KeyWordsHis { KeyWords = "data", Sentence = "data access", LessOne = "dat",
 				Besides = "layer", CreateDate = new DateTime(2026, 2, 3), SearchEngines = "1,2", EmplID = 3 },
 				r => r.KeyWords = "entity");
+			AssertUnsetDateIsStoredAsNull(new KeyWordsHis { KeyWords = "no date" }, "KeyWordsHis");
 		}
 
 		[Fact]

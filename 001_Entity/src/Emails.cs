@@ -86,8 +86,7 @@ namespace Entity
 		/// </summary>
         public DateTime CreateDate
         {
-            // A null date reads as DateTime.MinValue, and that value is sent as-is to the
-            // procedures.
+            // A null date reads as DateTime.MinValue; the procedures are sent DBNull for it.
             get { if (IsNull(4)) return DateTime.MinValue; else return (DateTime)this[4];}
             set{ this[4] =  value;}
         } 
@@ -154,7 +153,7 @@ namespace Entity
               parameters[1] = new SqlParameter("@Content",Content);
               parameters[2] = new SqlParameter("@Title",Title);
               parameters[3] = new SqlParameter("@EmplID",EmplID);
-              parameters[4] = new SqlParameter("@CreateDate",CreateDate);
+              parameters[4] = new SqlParameter("@CreateDate",IsNull(4)?(object)DBNull.Value:CreateDate);
               parameters[5] = new SqlParameter("@Source",Source);
               parameters[6] = new SqlParameter("@Keys",Keys);
               parameters[7] = new SqlParameter("@Uri",Uri);
@@ -183,7 +182,7 @@ namespace Entity
               parameters[1] = new SqlParameter("@Content",Content);
               parameters[2] = new SqlParameter("@Title",Title);
               parameters[3] = new SqlParameter("@EmplID",EmplID);
-              parameters[4] = new SqlParameter("@CreateDate",CreateDate);
+              parameters[4] = new SqlParameter("@CreateDate",IsNull(4)?(object)DBNull.Value:CreateDate);
               parameters[5] = new SqlParameter("@Source",Source);
               parameters[6] = new SqlParameter("@Keys",Keys);
               parameters[7] = new SqlParameter("@Uri",Uri);

@@ -117,7 +117,7 @@ namespace Entity
 				new SqlParameter("@Sentence", this.Sentence),
 				new SqlParameter("@LessOne", this.LessOne),
 				new SqlParameter("@Besides", this.Besides),
-				new SqlParameter("@CreateDate", this.CreateDate),
+				new SqlParameter("@CreateDate", IsNull(5)?(object)DBNull.Value:this.CreateDate),
 				new SqlParameter("@SearchEngines", this.SearchEngines),
 				new SqlParameter("@EmplID", this.EmplID)};
             
@@ -159,7 +159,7 @@ namespace Entity
 				new SqlParameter("@Sentence", this.Sentence),
 				new SqlParameter("@LessOne", this.LessOne),
 				new SqlParameter("@Besides", this.Besides),
-				new SqlParameter("@CreateDate", this.CreateDate),
+				new SqlParameter("@CreateDate", IsNull(5)?(object)DBNull.Value:this.CreateDate),
 				new SqlParameter("@SearchEngines", this.SearchEngines),
 				new SqlParameter("@EmplID", this.EmplID)};
 
