@@ -61,6 +61,10 @@ namespace Tests
 			XmlConfig reread = new XmlConfig(file);
 			Assert.Equal("1.1", reread["Version"]);
 			Assert.Equal("7", reread["DbVersion"]);
+
+			File.WriteAllText(file, "<configuration><appSettings><!-- settings --></appSettings></configuration>");
+			new XmlConfig(file)["Version"] = "2.0";
+			Assert.Equal("2.0", new XmlConfig(file)["Version"]);
 		}
 
 		[Fact]
@@ -77,6 +81,17 @@ namespace Tests
 			Assert.Equal("Li Lei", copy.UserName);
 			Assert.Equal(new DateTime(2026, 1, 2), copy.RegDate);
 			Assert.Equal("", copy.Email);
+
+			Config.DataLayerMode = DataLayerMode.Local;
+			object key = new Configs { SystemName = "loaded" }.Save();
+			MemoryStream stream = new MemoryStream();
+			new Configs(key).Serialize(stream);
+			stream.Position = 0;
+			Configs loaded = (Configs)Common.Entity.Deserialize(stream);
+			loaded.SystemName = "changed";
+			Assert.Equal(key, loaded.Save());
+			Assert.Equal("changed", new Configs(key).SystemName);
+			Assert.Equal(1, loaded.Del(key));
 		}
 
 		class PackedConfigs : Configs
@@ -151,21 +166,32 @@ namespace Tests
 			}
 		}
 
+		static HttpContext NewSession(string id)
+		{
+			HttpContext context = new HttpContext(new WebRequest());
+			SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer(id,
+				new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true,
+				HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+			return HttpContext.Current = context;
+		}
+
 		[Fact]
 		public void InternetModeKeepsTheUserInTheSessionAndTakesTheIPFromTheRequest()
 		{
-			HttpContext context = new HttpContext(new WebRequest());
-			SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("session",
-				new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true,
-				HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
-			HttpContext.Current = context;
+			HttpContext context = NewSession("session");
 			try
 			{
 				Config.DataLayerMode = DataLayerMode.Internet;
 				Config.UserID = 42;
+				Config.LoginName = "lilei";
 				Assert.Equal(42, context.Session["UserID"]);
 				Assert.Equal(42, Config.UserID);
+				Assert.Equal("lilei", Config.LoginName);
 				Assert.Equal("127.0.0.9", Config.IP);
+
+				NewSession("other session");
+				Assert.Null(Config.UserID);
+				Assert.Equal("", Config.LoginName);
 			}
 			finally
 			{

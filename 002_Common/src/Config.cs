@@ -135,6 +135,8 @@ namespace Common
         {
             get
             {
+                if (m_DataLayerMode == DataLayerMode.Internet)
+                    return (string)HttpContext.Current.Session["LoginName"] ?? "";
                 if (m_LoginName == "" && m_DataLayerMode != DataLayerMode.Internet)
                     m_LoginName = mXmlConfig["LoginName"];
                 return m_LoginName;
@@ -144,6 +146,7 @@ namespace Common
                 m_LoginName = value;
                 if (m_DataLayerMode != DataLayerMode.Internet)
                     mXmlConfig["LoginName"] = m_LoginName;
+                else HttpContext.Current.Session["LoginName"] = value;
             }
         }
 

@@ -96,9 +96,12 @@ namespace Common
         [System.Security.Permissions.SecurityPermissionAttribute(System.Security.Permissions.SecurityAction.Demand, SerializationFormatter=true), System.Security.Permissions.SecurityPermissionAttribute(System.Security.Permissions.SecurityAction.LinkDemand, Flags=System.Security.Permissions.SecurityPermissionFlag.SerializationFormatter)]
         protected Entity (System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)  
         {
+            Init();
             dataValues=(object[])info.GetValue("Data",typeof(object[]));   
             _outputState = (ParameterDirection[])info.GetValue("Output", typeof(ParameterDirection[]));
             FieldCount = (int)info.GetValue("FieldCount", typeof(int));
+            foreach (SerializationEntry entry in info)
+                if (entry.Name == "KeyValue") m_KeyValue = entry.Value;
         }
         
         [System.Security.Permissions.SecurityPermissionAttribute(System.Security.Permissions.SecurityAction.Demand, SerializationFormatter=true), System.Security.Permissions.SecurityPermissionAttribute(System.Security.Permissions.SecurityAction.LinkDemand, Flags=System.Security.Permissions.SecurityPermissionFlag.SerializationFormatter)]
@@ -114,6 +117,7 @@ namespace Common
             {
                 info.AddValue("Data", null, typeof(object[]));
             }
+            info.AddValue("KeyValue", m_KeyValue);
             //serialize the output array
             if (_outputState != null)
             {

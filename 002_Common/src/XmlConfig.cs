@@ -109,10 +109,10 @@ namespace Common
 			{
 				//如果节点不存在则添加
 				XmlNodeList xmlNodelst=m_ConfigFile.GetElementsByTagName("appSettings");
-				xmlNode=xmlNodelst.Item(0).ChildNodes[0].CloneNode(true);
-				xmlNode.Attributes["key"].InnerText=configKey;
-				xmlNode.Attributes["value"].InnerText=configValue;
-				xmlNodelst.Item(0).AppendChild(xmlNode);
+				XmlElement xmlElement=m_ConfigFile.CreateElement("add");
+				xmlElement.SetAttribute("key",configKey);
+				xmlElement.SetAttribute("value",configValue);
+				xmlNodelst.Item(0).AppendChild(xmlElement);
 			}
 			m_ConfigFile.Save(m_ConfigFile.Filename);
 		}
