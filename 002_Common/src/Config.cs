@@ -487,7 +487,7 @@ namespace Common
             {
                 if (m_pReport == "")
                 {
-                    m_pReport = Config.pRootPath + System.Configuration.ConfigurationSettings.AppSettings["UpLoad"];
+                    m_pReport = Config.pRootPath + System.Configuration.ConfigurationSettings.AppSettings["Report"];
                     m_pReport = m_pReport.Replace('/', '\\');
                 }
                 return m_pReport;

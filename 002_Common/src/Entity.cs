@@ -156,9 +156,10 @@ namespace Common
         /// <param name="formatter"></param>
         public void Serialize(string filename, IFormatter formatter)
         {
-            FileStream stream=new FileStream(filename,FileMode.Create);
-            this.Serialize(stream,formatter);
-            stream.Close();
+            using (FileStream stream=new FileStream(filename,FileMode.Create))
+            {
+                this.Serialize(stream,formatter);
+            }
         }
         
         /// <summary>
@@ -178,10 +179,10 @@ namespace Common
         /// <returns></returns>
         public static Entity Deserialize(string filename)
         {
-            FileStream stream=new FileStream(filename,FileMode.Open);
-            Entity temp= Entity.Deserialize(stream);
-            stream.Close();
-            return temp;
+            using (FileStream stream=new FileStream(filename,FileMode.Open))
+            {
+                return Entity.Deserialize(stream);
+            }
         }
 
         /// <summary>
@@ -204,10 +205,10 @@ namespace Common
         /// <returns></returns>
         public static Entity Deserialize(string filename,IFormatter formatter)
         {
-            FileStream stream=new FileStream(filename, FileMode.Open);
-            Entity tmp=Entity.Deserialize(stream,formatter);
-            stream.Close();
-            return tmp;
+            using (FileStream stream=new FileStream(filename, FileMode.Open))
+            {
+                return Entity.Deserialize(stream,formatter);
+            }
         }
 
         /// <summary>
