@@ -137,16 +137,19 @@ namespace Common
             {
                 if (m_DataLayerMode == DataLayerMode.Internet)
                     return (string)HttpContext.Current.Session["LoginName"] ?? "";
-                if (m_LoginName == "" && m_DataLayerMode != DataLayerMode.Internet)
+                if (m_LoginName == "")
                     m_LoginName = mXmlConfig["LoginName"];
                 return m_LoginName;
             }
             set
             {
-                m_LoginName = value;
-                if (m_DataLayerMode != DataLayerMode.Internet)
+                if (m_DataLayerMode == DataLayerMode.Internet)
+                    HttpContext.Current.Session["LoginName"] = value;
+                else
+                {
+                    m_LoginName = value;
                     mXmlConfig["LoginName"] = m_LoginName;
-                else HttpContext.Current.Session["LoginName"] = value;
+                }
             }
         }
 
