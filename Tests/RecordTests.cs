@@ -21,6 +21,11 @@ namespace Tests
 			Config.DataLayerMode = DataLayerMode.Local;
 		}
 
+		static SqlParameter[] ByKey(object key)
+		{
+			return new SqlParameter[] { new SqlParameter("@KeyValue", key) };
+		}
+
 		static object[] Fields(Common.Entity record)
 		{
 			return record.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)
@@ -62,13 +67,13 @@ namespace Tests
 		/// Saves the record as new and then over its key, and after each save reads the stored
 		/// date straight from the select procedure.
 		/// </summary>
-		static void AssertUnsetDateIsStoredAsNull(Common.Entity record, string table)
+		static void AssertUnsetDateIsStoredAsNull(Common.Entity record)
 		{
-			SqlParameter[] byKey(object value) => new SqlParameter[] { new SqlParameter("@KeyValue", value) };
+			string select = "esp_" + record.GetType().Name + "_Select";
 			object key = record.Save();
-			Assert.Equal(DBNull.Value, record.GetTable_Proc("esp_" + table + "_Select", byKey(key)).Rows[0]["CreateDate"]);
+			Assert.Equal(DBNull.Value, record.GetTable_Proc(select, ByKey(key)).Rows[0]["CreateDate"]);
 			record.Save(key);
-			Assert.Equal(DBNull.Value, record.GetTable_Proc("esp_" + table + "_Select", byKey(key)).Rows[0]["CreateDate"]);
+			Assert.Equal(DBNull.Value, record.GetTable_Proc(select, ByKey(key)).Rows[0]["CreateDate"]);
 			record.Del(key);
 		}
 
@@ -78,7 +83,7 @@ namespace Tests
 			SaveLoadChangeDelete(new Emails { Content = "Hello", Title = "Hi", EmplID = 1,
 				CreateDate = new DateTime(2026, 1, 2, 3, 4, 5), Source = "web", Keys = "a,b", Uri = "http://localhost/", State = 1 },
 				r => r.Title = "Hi again");
-			AssertUnsetDateIsStoredAsNull(new Emails { Title = "No date" }, "Emails");
+			AssertUnsetDateIsStoredAsNull(new Emails { Title = "No date" });
 		}
 
 		[Fact]
@@ -103,7 +108,7 @@ namespace Tests
 			SaveLoadChangeDelete(new KeyWordsHis { KeyWords = "data", Sentence = "data access", LessOne = "dat",
 				Besides = "layer", CreateDate = new DateTime(2026, 2, 3), SearchEngines = "1,2", EmplID = 3 },
 				r => r.KeyWords = "entity");
-			AssertUnsetDateIsStoredAsNull(new KeyWordsHis { KeyWords = "no date" }, "KeyWordsHis");
+			AssertUnsetDateIsStoredAsNull(new KeyWordsHis { KeyWords = "no date" });
 		}
 
 		[Fact]
@@ -138,17 +143,16 @@ namespace Tests
 		{
 			Roles role = new Roles { EmplID = 8, EmplPower = "admin", State = 1 };
 			object key = role.Save();
-			SqlParameter[] byKey() => new SqlParameter[] { new SqlParameter("@KeyValue", key) };
 
-			Assert.Equal(key, role.GetValue_Proc("esp_Roles_Select", byKey()));
-			Assert.Equal("admin", role.GetTable_Proc("esp_Roles_Select", byKey()).Rows[0]["EmplPower"]);
-			Assert.Single(role.GetDataSet_Proc("esp_Roles_Select", byKey()).Tables[0].Rows);
-			ArrayList row = TDataAccess.GetDataRow_Proc("esp_Roles_Select", byKey());
+			Assert.Equal(key, role.GetValue_Proc("esp_Roles_Select", ByKey(key)));
+			Assert.Equal("admin", role.GetTable_Proc("esp_Roles_Select", ByKey(key)).Rows[0]["EmplPower"]);
+			Assert.Single(role.GetDataSet_Proc("esp_Roles_Select", ByKey(key)).Tables[0].Rows);
+			ArrayList row = TDataAccess.GetDataRow_Proc("esp_Roles_Select", ByKey(key));
 			Assert.Equal(new object[] { key, 8, "admin", 1 }, row.ToArray());
 
-			Assert.Equal(1, role.ExecuteNonQuery_Proc("esp_Roles_Delete", byKey()));
-			Assert.Null(role.GetValue_Proc("esp_Roles_Select", byKey()));
-			Assert.Null(TDataAccess.GetDataRow_Proc("esp_Roles_Select", byKey()));
+			Assert.Equal(1, role.ExecuteNonQuery_Proc("esp_Roles_Delete", ByKey(key)));
+			Assert.Null(role.GetValue_Proc("esp_Roles_Select", ByKey(key)));
+			Assert.Null(TDataAccess.GetDataRow_Proc("esp_Roles_Select", ByKey(key)));
 		}
 	}
 }
