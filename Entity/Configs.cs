@@ -42,13 +42,13 @@ namespace Entity
 		/// </summary>
 		public int ID
 		{
-			get {return IsNull(0)?(int)0:(int)this[0];}
+			get {return IsNull(0)?0:(int)this[0];}
 			set {this[0]=value;}
 		}
 
 		public string SystemName
 		{
-			get {return IsNull(1)?(string)"":(string)this[1];}
+			get {return IsNull(1)?"":(string)this[1];}
 			set {this[1]=value;}
 		}
 		#endregion

@@ -43,85 +43,85 @@ namespace Entity
 		/// </summary>
 		public int EmplID
 		{
-			get {return IsNull(0)?(int)0:(int)this[0];}
+			get {return IsNull(0)?0:(int)this[0];}
 			set {this[0]=value;}
 		}
 
 		public string UserName
 		{
-			get {return IsNull(1)?(string)"":(string)this[1];}
+			get {return IsNull(1)?"":(string)this[1];}
 			set {this[1]=value;}
 		}
 
 		public string LoginName
 		{
-			get {return IsNull(2)?(string)"":(string)this[2];}
+			get {return IsNull(2)?"":(string)this[2];}
 			set {this[2]=value;}
 		}
 
 		public string Email
 		{
-			get {return IsNull(3)?(string)"":(string)this[3];}
+			get {return IsNull(3)?"":(string)this[3];}
 			set {this[3]=value;}
 		}
 
 		public string Psw
 		{
-			get {return IsNull(4)?(string)"":(string)this[4];}
+			get {return IsNull(4)?"":(string)this[4];}
 			set {this[4]=value;}
 		}
 
 		public string QQ
 		{
-			get {return IsNull(5)?(string)"":(string)this[5];}
+			get {return IsNull(5)?"":(string)this[5];}
 			set {this[5]=value;}
 		}
 
 		public string MSN
 		{
-			get {return IsNull(6)?(string)"":(string)this[6];}
+			get {return IsNull(6)?"":(string)this[6];}
 			set {this[6]=value;}
 		}
 
 		public string Mobile
 		{
-			get {return IsNull(7)?(string)"":(string)this[7];}
+			get {return IsNull(7)?"":(string)this[7];}
 			set {this[7]=value;}
 		}
 
 		public string Tel
 		{
-			get {return IsNull(8)?(string)"":(string)this[8];}
+			get {return IsNull(8)?"":(string)this[8];}
 			set {this[8]=value;}
 		}
 
 		public string Mac
 		{
-			get {return IsNull(9)?(string)"":(string)this[9];}
+			get {return IsNull(9)?"":(string)this[9];}
 			set {this[9]=value;}
 		}
 
 		public string Industry
 		{
-			get {return IsNull(10)?(string)"":(string)this[10];}
+			get {return IsNull(10)?"":(string)this[10];}
 			set {this[10]=value;}
 		}
 
 		public string Province
 		{
-			get {return IsNull(11)?(string)"":(string)this[11];}
+			get {return IsNull(11)?"":(string)this[11];}
 			set {this[11]=value;}
 		}
 
 		public string City
 		{
-			get {return IsNull(12)?(string)"":(string)this[12];}
+			get {return IsNull(12)?"":(string)this[12];}
 			set {this[12]=value;}
 		}
 
 		public string Web
 		{
-			get {return IsNull(13)?(string)"":(string)this[13];}
+			get {return IsNull(13)?"":(string)this[13];}
 			set {this[13]=value;}
 		}
 
@@ -130,7 +130,7 @@ namespace Entity
 		/// </summary>
 		public int LogTimes
 		{
-			get {return IsNull(14)?(int)0:(int)this[14];}
+			get {return IsNull(14)?0:(int)this[14];}
 			set {this[14]=value;}
 		}
 
@@ -140,31 +140,31 @@ namespace Entity
 		/// </summary>
 		public DateTime LastLogTime
 		{
-			get {return IsNull(15)?(DateTime)DateTime.MinValue:(DateTime)this[15];}
+			get {return IsNull(15)?DateTime.MinValue:(DateTime)this[15];}
 			set {this[15]=value;}
 		}
 
 		public int IsLogin
 		{
-			get {return IsNull(16)?(int)0:(int)this[16];}
+			get {return IsNull(16)?0:(int)this[16];}
 			set {this[16]=value;}
 		}
 
 		public DateTime RegDate
 		{
-			get {return IsNull(17)?(DateTime)DateTime.MinValue:(DateTime)this[17];}
+			get {return IsNull(17)?DateTime.MinValue:(DateTime)this[17];}
 			set {this[17]=value;}
 		}
 
 		public DateTime InvalidDate
 		{
-			get {return IsNull(18)?(DateTime)DateTime.MinValue:(DateTime)this[18];}
+			get {return IsNull(18)?DateTime.MinValue:(DateTime)this[18];}
 			set {this[18]=value;}
 		}
 
 		public DateTime OpenTime
 		{
-			get {return IsNull(19)?(DateTime)DateTime.MinValue:(DateTime)this[19];}
+			get {return IsNull(19)?DateTime.MinValue:(DateTime)this[19];}
 			set {this[19]=value;}
 		}
 		#endregion

@@ -42,25 +42,25 @@ namespace Entity
 		/// </summary>
 		public int FilterID
 		{
-			get {return IsNull(0)?(int)0:(int)this[0];}
+			get {return IsNull(0)?0:(int)this[0];}
 			set {this[0]=value;}
 		}
 
 		public string Content
 		{
-			get {return IsNull(1)?(string)"":(string)this[1];}
+			get {return IsNull(1)?"":(string)this[1];}
 			set {this[1]=value;}
 		}
 
 		public int EmplID
 		{
-			get {return IsNull(2)?(int)0:(int)this[2];}
+			get {return IsNull(2)?0:(int)this[2];}
 			set {this[2]=value;}
 		}
 
 		public int State
 		{
-			get {return IsNull(3)?(int)0:(int)this[3];}
+			get {return IsNull(3)?0:(int)this[3];}
 			set {this[3]=value;}
 		}
 		#endregion

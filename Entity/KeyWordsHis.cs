@@ -52,50 +52,50 @@ namespace Entity
 		/// </summary>
 		public int KeyID
 		{
-			get {return IsNull(0)?(int)0:(int)this[0];}
+			get {return IsNull(0)?0:(int)this[0];}
 			set {this[0]=value;}
 		}
 
 		public string KeyWords
 		{
-			get {return IsNull(1)?(string)"":(string)this[1];}
+			get {return IsNull(1)?"":(string)this[1];}
 			set {this[1]=value;}
 		}
 
 		public string Sentence
 		{
-			get {return IsNull(2)?(string)"":(string)this[2];}
+			get {return IsNull(2)?"":(string)this[2];}
 			set {this[2]=value;}
 		}
 
 		public string LessOne
 		{
-			get {return IsNull(3)?(string)"":(string)this[3];}
+			get {return IsNull(3)?"":(string)this[3];}
 			set {this[3]=value;}
 		}
 
 		public string Besides
 		{
-			get {return IsNull(4)?(string)"":(string)this[4];}
+			get {return IsNull(4)?"":(string)this[4];}
 			set {this[4]=value;}
 		}
 
 		public DateTime CreateDate
 		{
 			// An unset date reads as DateTime.MinValue, not null.
-			get {return IsNull(5)?(DateTime)DateTime.MinValue:(DateTime)this[5];}
+			get {return IsNull(5)?DateTime.MinValue:(DateTime)this[5];}
 			set {this[5]=value;}
 		}
 
 		public string SearchEngines
 		{
-			get {return IsNull(6)?(string)"":(string)this[6];}
+			get {return IsNull(6)?"":(string)this[6];}
 			set {this[6]=value;}
 		}
 
 		public int EmplID
 		{
-			get {return IsNull(7)?(int)0:(int)this[7];}
+			get {return IsNull(7)?0:(int)this[7];}
 			set {this[7]=value;}
 		}
 		#endregion

@@ -39,31 +39,31 @@ namespace Entity
 
 		public int LogID
 		{
-			get {return IsNull(0)?(int)0:(int)this[0];}
+			get {return IsNull(0)?0:(int)this[0];}
 			set {this[0]=value;}
 		}
 
 		public int EmplID
 		{
-			get {return IsNull(1)?(int)0:(int)this[1];}
+			get {return IsNull(1)?0:(int)this[1];}
 			set {this[1]=value;}
 		}
 
 		public string Url
 		{
-			get {return IsNull(2)?(string)"":(string)this[2];}
+			get {return IsNull(2)?"":(string)this[2];}
 			set {this[2]=value;}
 		}
 
 		public DateTime CreateDate
 		{
-			get {return IsNull(3)?(DateTime)DateTime.MinValue:(DateTime)this[3];}
+			get {return IsNull(3)?DateTime.MinValue:(DateTime)this[3];}
 			set {this[3]=value;}
 		}
 
 		public int KeyWordsID
 		{
-			get {return IsNull(4)?(int)0:(int)this[4];}
+			get {return IsNull(4)?0:(int)this[4];}
 			set {this[4]=value;}
 		}
 		#endregion

@@ -42,25 +42,25 @@ namespace Entity
 		/// </summary>
 		public int RoleID
 		{
-			get {return IsNull(0)?(int)0:(int)this[0];}
+			get {return IsNull(0)?0:(int)this[0];}
 			set {this[0]=value;}
 		}
 
 		public int EmplID
 		{
-			get {return IsNull(1)?(int)0:(int)this[1];}
+			get {return IsNull(1)?0:(int)this[1];}
 			set {this[1]=value;}
 		}
 
 		public string EmplPower
 		{
-			get {return IsNull(2)?(string)"":(string)this[2];}
+			get {return IsNull(2)?"":(string)this[2];}
 			set {this[2]=value;}
 		}
 
 		public int State
 		{
-			get {return IsNull(3)?(int)0:(int)this[3];}
+			get {return IsNull(3)?0:(int)this[3];}
 			set {this[3]=value;}
 		}
 		#endregion

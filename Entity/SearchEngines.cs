@@ -43,37 +43,37 @@ namespace Entity
 		/// </summary>
 		public int EngineID
 		{
-			get {return IsNull(0)?(int)0:(int)this[0];}
+			get {return IsNull(0)?0:(int)this[0];}
 			set {this[0]=value;}
 		}
 
 		public string EngineName
 		{
-			get {return IsNull(1)?(string)"":(string)this[1];}
+			get {return IsNull(1)?"":(string)this[1];}
 			set {this[1]=value;}
 		}
 
 		public string ParameterUrl
 		{
-			get {return IsNull(2)?(string)"":(string)this[2];}
+			get {return IsNull(2)?"":(string)this[2];}
 			set {this[2]=value;}
 		}
 
 		public string Url
 		{
-			get {return IsNull(3)?(string)"":(string)this[3];}
+			get {return IsNull(3)?"":(string)this[3];}
 			set {this[3]=value;}
 		}
 
 		public string Area
 		{
-			get {return IsNull(4)?(string)"":(string)this[4];}
+			get {return IsNull(4)?"":(string)this[4];}
 			set {this[4]=value;}
 		}
 
 		public string Memo
 		{
-			get {return IsNull(5)?(string)"":(string)this[5];}
+			get {return IsNull(5)?"":(string)this[5];}
 			set {this[5]=value;}
 		}
 
@@ -83,13 +83,13 @@ namespace Entity
 		/// </summary>
 		public int ParentID
 		{
-			get {return IsNull(6)?(int)0:(int)this[6];}
+			get {return IsNull(6)?0:(int)this[6];}
 			set {this[6]=value;}
 		}
 
 		public int State
 		{
-			get {return IsNull(7)?(int)0:(int)this[7];}
+			get {return IsNull(7)?0:(int)this[7];}
 			set {this[7]=value;}
 		}
 		#endregion
