@@ -193,8 +193,7 @@ namespace Common
         public static Entity Deserialize(Stream stream )
         {
             BinaryFormatter fmt=new BinaryFormatter(); 
-            Entity obj= Entity.Deserialize(stream, fmt);
-            return obj;
+            return Entity.Deserialize(stream, fmt);
 
         }
         /// <summary>
@@ -219,8 +218,7 @@ namespace Common
         /// <returns></returns>
         public static Entity Deserialize(Stream stream,IFormatter formatter)
         {
-            Entity obj=(Entity)formatter.Deserialize(stream);
-            return obj;
+            return (Entity)formatter.Deserialize(stream);
         }
 
         /// <summary>
@@ -245,8 +243,7 @@ namespace Common
             inflater.Close();
 
 
-            buffer = outStream.ToArray();
-            return buffer;
+            return outStream.ToArray();
         }
 
 
@@ -258,8 +255,7 @@ namespace Common
             zOut.Write(buffer, 0, buffer.Length);
             zOut.Finish();
 
-            buffer = mOut.ToArray();
-            return buffer;
+            return mOut.ToArray();
         }
 
         /// <summary>
@@ -441,8 +437,7 @@ namespace Common
             string proName = string.Format("esp_{0}_Delete", TableName);
             SqlParameter[] proParameters = new SqlParameter[] {
                                 new SqlParameter("@KeyValue",KeyValue)};
-            int _result = TDataAccess.ExecuteNonQuery_Proc(proName, proParameters);
-            return _result;
+            return TDataAccess.ExecuteNonQuery_Proc(proName, proParameters);
         }
 
         protected virtual void Init()
@@ -458,7 +453,7 @@ namespace Common
         {
             foreach (PropertyInfo p in FieldPArray)
             {
-                if (fieldName == p.Name.ToString())
+                if (fieldName == p.Name)
                     return true;
             }
             return false;
