@@ -312,7 +312,7 @@ namespace Common
             }
         }
         /// <summary>
-        ///给getFieldProperty赋值
+        ///给名为propertyName的字段属性赋值
         /// </summary>
         /// <param name="propertyName"></param>
         /// <param name="dataValue"></param>

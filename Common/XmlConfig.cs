@@ -16,7 +16,7 @@ namespace Common
 	#endregion
 
 	/// <summary>
-	/// ConfigXml 的摘要说明。
+	/// XmlConfig 的摘要说明。
 	/// </summary>
 	public class XmlConfig
 	{
